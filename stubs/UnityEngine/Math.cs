@@ -12,7 +12,7 @@ namespace UnityEngine
 
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
 
-        public override string ToString() => $"({x:0.##}, {y:0.##})";
+        public override string ToString() => $"({Vector3.Show(x)}, {Vector3.Show(y)})";
     }
 
     public struct Vector3
@@ -27,7 +27,9 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 
-        public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
+        public override string ToString() => $"({Show(x)}, {Show(y)}, {Show(z)})";
+
+        internal static float Show(float v) => MathF.Round(v, 2) + 0f;
     }
 
     public struct Quaternion
