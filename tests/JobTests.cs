@@ -28,6 +28,14 @@ public class JobTests
         .Where(o => o.tag == tag && o.transform.position.y == y).Select(o => o.GetComponent<Rigidbody2D>().velocity).ToArray();
     bool Reloaded => Engine.SceneName == "Level1" && !Engine.Objects.Contains(hero);
 
+    void OnlyTheHeroReloadsAt(string trigger)
+    {
+        Engine.Touch(Find("Floor"), Find(trigger)); Run(1);
+        Assert.False(Reloaded);
+        Engine.Touch(hero, Find(trigger)); Run(1);
+        Assert.True(Reloaded);
+    }
+
     [Fact]
     public void WalkNeedsAContactThenMovesAndTurns()
     {
@@ -165,10 +173,7 @@ public class JobTests
     [Fact]
     public void ExitReloadsWithoutTheSecretAndWinsWithIt()
     {
-        Engine.Touch(Find("Floor"), Find("Exit")); Run(1);
-        Assert.False(Reloaded);
-        Engine.Touch(hero, Find("Exit")); Run(1);
-        Assert.True(Reloaded);
+        OnlyTheHeroReloadsAt("Exit");
         var newHero = Find("Onarun");
         Engine.Touch(newHero, Find("Secret")); Engine.Hold(KeyCode.E); Run(1);
         Engine.Touch(newHero, Find("Exit")); Run(1);
@@ -178,10 +183,7 @@ public class JobTests
     [Fact]
     public void EdgeReloadsTheLevelOnlyForTheHero()
     {
-        Engine.Touch(Find("Floor"), Find("Edge")); Run(1);
-        Assert.False(Reloaded);
-        Engine.Touch(hero, Find("Edge")); Run(1);
-        Assert.True(Reloaded);
+        OnlyTheHeroReloadsAt("Edge");
     }
 
     [Fact]
