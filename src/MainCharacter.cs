@@ -256,12 +256,5 @@ public class MainCharacter : MonoBehaviour
             checkdeath = true;
             
         }
-        else
-        {
-            // Contact with anything else in the same frame clears a pending death before the
-            // reload.
-            checkdeath = false;
-            
-        }
     }
 }

@@ -92,7 +92,7 @@ public class JobTests
     {
         hero.transform.position = Find("Shooter").transform.position - new Vector3(2, 0, 0);
         Run(5);
-        Engine.Touch(hero, Engine.Objects.First(o => o.tag == "Death")); Run(1);
+        Engine.Touch(hero, Engine.Objects.First(o => o.tag == "Death")); Engine.Touch(hero, Find("Floor")); Run(1);
         Assert.True(Reloaded);
     }
 
