@@ -86,7 +86,7 @@ Say($"Onarun placed 2 right of it, {At(hero)}");
 for (var t = 1; t <= 10; t++)
 {
     Run(1);
-    if (NewBullets("Death").Count > 0) Say($"at {t / 10f:0.0} s: Shooter {At(shooter)}, Shoot {Bool(shooter, "Shoot")}");
+    if (NewBullets("Death").Count > 0) Say($"at {t / 10f:0.0} s: Shooter {At(shooter)}, Shoot {Bool(shooter, "Shoot")}, flipX {shooter.GetComponent<SpriteRenderer>().flipX}");
 }
 
 Job("7. Red skull");

@@ -217,7 +217,7 @@ public class MainCharacter : MonoBehaviour
         // degree turn.
         if (SpawnPointPos.x < Playerpos.x)
         {
-            mySpriteRenderer.flipX = true;
+            mySpriteRenderer.flipX = false;
             var instantiateObj = Instantiate(fire, spawnPoint.position, Quaternion.identity);
 
             instantiateObj.GetComponent<Rigidbody2D>().velocity = new Vector2(-velocityFire,0);

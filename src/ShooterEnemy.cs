@@ -102,8 +102,8 @@ public class ShooterEnemy : MonoBehaviour
             // if player is on left side, objects faces left, shoots to the left. Same for right.
             if (Playerpos.x > Enemypos.x)
             {
-                // Turns 180 degrees when the hero is to the right; Fire separately picks the flip
-                // and the shot direction.
+                // Turns 180 degrees when the hero is to the right; Fire separately picks the shot
+                // direction.
                 transform.localRotation = Quaternion.Euler(0, 180, 0);
                     if (cooldownFire >= 0.5f)
                     {
@@ -167,7 +167,7 @@ public class ShooterEnemy : MonoBehaviour
         }
         else
         {
-            mySpriteRenderer.flipX = true;
+            mySpriteRenderer.flipX = false;
             var instantiateObj = Instantiate(fire, spawnPoint.position, Quaternion.identity);
 
             instantiateObj.GetComponent<Rigidbody2D>().velocity = new Vector2(velocityFire,0);

@@ -84,7 +84,7 @@ public class JobTests
         Engine.Hold(KeyCode.A); Run(1); Engine.Release(KeyCode.A);
         Engine.Hold(KeyCode.Mouse0); Run(1);
         Assert.Equal(new Vector2(-4, 0), Shots("PlBullet").Last());
-        Assert.True(hero.GetComponent<SpriteRenderer>().flipX);
+        Assert.False(hero.GetComponent<SpriteRenderer>().flipX);
     }
 
     [Fact]
@@ -121,6 +121,7 @@ public class JobTests
         Run(10);
         Assert.Equal(new[] { new Vector2(4, 0), new Vector2(4, 0) }, Shots("Death"));
         Assert.True(Bool(shooter, "Shoot"));
+        Assert.False(shooter.GetComponent<SpriteRenderer>().flipX);
     }
 
     [Fact]
