@@ -56,24 +56,30 @@ public static class Scenes
         Make("Main Camera", "MainCamera", new Vector3(0, 0, -10)).AddComponent<CameraScript>();
         Make("Floor", "Floor", new Vector3(0, -1, 0)).AddComponent<Collider2D>();
 
-        var enemyBullet = Bullet("Death");
-        var shooter = Body("Shooter", "Untagged", 20);
-        var shooterScript = shooter.AddComponent<ShooterEnemy>();
-        shooterScript.animator = shooter.AddComponent<Animator>();
-        Engine.SetField(shooterScript, "mySpriteRenderer", shooter.AddComponent<SpriteRenderer>());
-        Engine.SetField(shooterScript, "spawnPoint", SpawnPoint(shooter, -0.5f, 0));
-        Engine.SetField(shooterScript, "fire", enemyBullet);
+        Shooter("Shooter", 20);
 
         var skull = Body("Red Skull", "Untagged", 40);
         var skullScript = skull.AddComponent<RedSkullEnemy>();
         skullScript.animator = skull.AddComponent<Animator>();
         Engine.SetField(skullScript, "spawnPoint", SpawnPoint(skull, -0.5f, 0.3f));
         Engine.SetField(skullScript, "spawnPointtwo", SpawnPoint(skull, -0.5f, -0.3f));
-        Engine.SetField(skullScript, "fire", enemyBullet);
+        Engine.SetField(skullScript, "fire", Bullet("Death"));
 
         Trigger<SecretObject>("Secret", -5, 0);
         Trigger<WinCondition>("Exit", 60, 0);
         Trigger<LevelResetEdge>("Edge", 0, -20);
+    }
+
+    // A shooter; a level may hold several.
+    public static GameObject Shooter(string name, float x)
+    {
+        var shooter = Body(name, "Untagged", x);
+        var shooterScript = shooter.AddComponent<ShooterEnemy>();
+        shooterScript.animator = shooter.AddComponent<Animator>();
+        Engine.SetField(shooterScript, "mySpriteRenderer", shooter.AddComponent<SpriteRenderer>());
+        Engine.SetField(shooterScript, "spawnPoint", SpawnPoint(shooter, -0.5f, 0));
+        Engine.SetField(shooterScript, "fire", Bullet("Death"));
+        return shooter;
     }
 
     // The "Win" screen: a button whose click calls SceneChanger.NextScene.

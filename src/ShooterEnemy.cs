@@ -56,9 +56,7 @@ public class ShooterEnemy : MonoBehaviour
     {
         
         player = GameObject.Find("Onarun");
-        // The facing check uses the object named "Shooter", not this one; with more than one
-        // shooter the others compare against that one.
-        enemy = GameObject.Find("Shooter");
+        enemy = gameObject;
     }
 
     // Update is called once per frame

@@ -122,6 +122,10 @@ public class JobTests
         Assert.Equal(new[] { new Vector2(4, 0), new Vector2(4, 0) }, Shots("Death"));
         Assert.True(Bool(shooter, "Shoot"));
         Assert.False(shooter.GetComponent<SpriteRenderer>().flipX);
+        var second = Scenes.Shooter("Shooter (1)", 30);
+        hero.transform.position = new Vector3(28, 0, 0);
+        Run(1);
+        Assert.Equal(Right, second.transform.localRotation);
     }
 
     [Fact]
