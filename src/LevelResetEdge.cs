@@ -22,14 +22,9 @@ public class LevelResetEdge : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D collision)
 
     {
-        // Any later non-player trigger clears the flag before a reload.
         if (collision.gameObject.tag == "Player")
         {
             check = true;
-        }
-        else
-        {
-            check = false;
         }
     }
 

@@ -17,8 +17,7 @@ public class SecretObject : MonoBehaviour
     {
         if (checkobject == true)
         {
-            // Held key while the flag is set; leaving the trigger does not clear it, only touching
-            // another trigger does.
+            // Held key while the flag is set; leaving the trigger does not clear it.
             if (Input.GetKey(KeyCode.E))
             {
                 Destroy(gameObject);
@@ -36,10 +35,6 @@ public class SecretObject : MonoBehaviour
         if (collision.gameObject.tag == "Player")
         {
             checkobject = true;
-        }
-        else
-        {
-            checkobject = false;
         }
     }
 }

@@ -47,10 +47,5 @@ public class WinCondition : MonoBehaviour
         {
             check = true;
         }
-        else
-        {
-            // A non-player trigger clears a pending exit in the same frame.
-            check = false;
-        }
     }
 }
