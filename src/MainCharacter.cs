@@ -59,9 +59,9 @@ public class MainCharacter : MonoBehaviour
     {
         // Keeps rising with no cap, so the first click after a long pause fires at once.
         cooldownFire += Time.deltaTime;
-        DoTheThing();
+        ShootOrMove();
         
-        // These positions are sampled after DoTheThing, so Fire compares values from the previous
+        // These positions are sampled after ShootOrMove, so Fire compares values from the previous
         // frame.
         Playerpos = player.transform.position;
 
@@ -191,7 +191,7 @@ public class MainCharacter : MonoBehaviour
 
     
     // Handles shooting, and movement while not shooting
-    private void DoTheThing()
+    private void ShootOrMove()
     {
         checkShoot();     
         if (checkshoot == true)
@@ -202,9 +202,8 @@ public class MainCharacter : MonoBehaviour
             checkShoot();
         }
         
-        // Same as checkanim being false: while the fire button is held the hero neither moves nor
-        // jumps.
-        if (!(checkanim != false))
+        // While the fire button is held the hero neither moves nor jumps.
+        if (!checkanim)
         {
             PlayerMovement();
         }
