@@ -25,12 +25,12 @@ public class CameraScript : MonoBehaviour
         cameraMovementX = Input.GetAxis("Horizontal");
         // Pan speed comes from the horizontal axis, not the hero's position, so the camera can
         // drift from the hero while he is airborne or shooting.
-        var playerPosition = transform.position + new Vector3(cameraMovementX, 0, 0) * Time.deltaTime * velocityCamera;
+        var cameraPosition = transform.position + new Vector3(cameraMovementX, 0, 0) * Time.deltaTime * velocityCamera;
         // Left bound: reaching x below -11 also snaps y to 0 and z to -10.
-        if (playerPosition.x < -11)
+        if (cameraPosition.x < -11)
         {
-            playerPosition = new Vector3(-11,0,-10);
+            cameraPosition = new Vector3(-11,0,-10);
         }
-        transform.position = playerPosition;
+        transform.position = cameraPosition;
     }
 }
